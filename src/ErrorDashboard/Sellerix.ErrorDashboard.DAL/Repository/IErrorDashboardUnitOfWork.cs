@@ -1,0 +1,6 @@
+namespace Sellerix.ErrorDashboard.DAL.Repository;
+
+public interface IErrorDashboardUnitOfWork
+{
+    Task<int> SaveChangesAsync(CancellationToken cancellationToken);
+}

@@ -1,0 +1,17 @@
+// Stand-in for Sellerix.BaseCommon.Web.Area.
+using Microsoft.AspNetCore.Authorization;
+
+namespace Sellerix.BaseCommon.Web.Area.Areas.BaseCommon;
+
+/// <summary>Lets in a signed-in user in any role of DefaultRoles or CustomRoles.</summary>
+public abstract class CustomAuthorizeAttribute : AuthorizeAttribute
+{
+    protected CustomAuthorizeAttribute()
+    {
+        Roles = string.Join(",", DefaultRoles.Concat(CustomRoles));
+    }
+
+    protected abstract IEnumerable<string> DefaultRoles { get; }
+
+    protected abstract IEnumerable<string> CustomRoles { get; }
+}
