@@ -13,11 +13,12 @@ public class JqWebGridModel(Type rowType, string gridId, string url, int? page, 
     public int Page => page ?? 1;
     public int RecordsCount => recordsCount;
 
-    public IEnumerable<JqWebGridColumn> Columns => rowType.GetProperties()
+    public IReadOnlyList<JqWebGridColumn> Columns { get; } = rowType.GetProperties()
         .Where(property => property.IsDefined(typeof(GridDataAttribute)))
         .Select(property => new JqWebGridColumn(property.Name,
             property.GetCustomAttribute<DisplayAttribute>()?.Name ?? property.Name,
-            property.GetCustomAttribute<GridDataAttribute>()!));
+            property.GetCustomAttribute<GridDataAttribute>()!))
+        .ToList();
 }
 
 public class JqWebGridModel<T>(string gridId, string url, int? page, int recordsCount)
