@@ -33,7 +33,6 @@ area.UseStaticFiles(app);
 app.UseRouting();
 app.UseAuthentication();
 app.UseAuthorization();
-// The sign-in stand-in: /login?name=admin&roles=ErrorDashboardView,ErrorDashboardEdit
 app.MapGet("/login", async (HttpContext context, string name, string? roles, string? returnUrl) =>
 {
     var claims = (roles ?? "").Split(',').Select(role => new Claim(ClaimTypes.Role, role))
@@ -54,7 +53,6 @@ public enum HostOperationCode : byte { Import = 1, Export = 2, Sync = 3 }
 
 public enum HostErrorCode : short { Timeout = 1, NotFound = 2, Invalid = 3 }
 
-/// <summary>The host's names of its codes; an unknown code gives its number.</summary>
 public class HostCodesHelper : ICustomCodesHelper
 {
     public string ConvertToCustomErorrCode(short customErorrCode) => ((HostErrorCode)customErorrCode).ToString();

@@ -13,7 +13,6 @@ public class ErrorDashboardTests
     private const string Url = "/ErrorDashboard/ErrorDashboard";
     private static readonly WebApplicationFactory<Program> Host = Start();
 
-    /// <summary>The host stand-in on a database of its own, made anew by the start.</summary>
     private static WebApplicationFactory<Program> Start()
     {
         const string connectionString = "Host=localhost;Database=errordashboard_tests;Username=postgres;Password=postgres";
@@ -23,16 +22,23 @@ public class ErrorDashboardTests
         return new WebApplicationFactory<Program>();
     }
 
-    private async Task<HttpResponseMessage> Send(string path, string roles = "ErrorDashboardView", HttpContent? form = null)
+    private async Task<HttpResponseMessage> Send(string path, string roles = "ErrorDashboardView",
+        Dictionary<string, string>? form = null)
     {
         var client = Host.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
         await client.GetAsync($"/login?name=admin&roles={roles}");
-        return form == null ? await client.GetAsync(Url + path) : await client.PostAsync(Url + path, form);
+        if (form == null)
+        {
+            return await client.GetAsync(Url + path);
+        }
+        form["__RequestVerificationToken"] = (await client.GetStringAsync(Url))
+            .Split("Token\" type=\"hidden\" value=\"")[1].Split('"')[0];
+        return await client.PostAsync(Url + path, new FormUrlEncodedContent(form));
     }
 
     private async Task<string> Page(string path) => await (await Send(path)).Content.ReadAsStringAsync();
 
-    private async Task AssertRedirectsToIndex(string path, HttpContent? form = null) =>
+    private async Task AssertRedirectsToIndex(string path, Dictionary<string, string>? form = null) =>
         Assert.Equal(Url, (await Send(path, form: form)).Headers.Location?.OriginalString);
 
     private async Task<T> Query<T>(Func<NpgsqlEFContext, Task<T>> query)
@@ -126,8 +132,7 @@ public class ErrorDashboardTests
     {
         var ids = await Seed((1, 1, "a", 1));
         Assert.Contains("selected=\"selected\" value=\"1\">Unresolved", await Page($"/Edit/{ids[0]}"));
-        await AssertRedirectsToIndex("/Edit",
-            new FormUrlEncodedContent(new Dictionary<string, string> { ["Id"] = $"{ids[0]}", ["Status"] = "2" }));
+        await AssertRedirectsToIndex("/Edit", new() { ["Id"] = $"{ids[0]}", ["Status"] = "2" });
         Assert.Equal(2, await Query(context => context.ErrorLogs.Select(x => x.Status).SingleAsync()));
         await AssertRedirectsToIndex($"/Edit/{Guid.NewGuid()}");
     }
@@ -142,7 +147,8 @@ public class ErrorDashboardTests
     {
         var start = new string('s', 49);
         await Seed((4, 7, start + "a tail", 1), (5, 8, start + "a", 1), (5, 7, start + "b tail", 1));
-        await AssertRedirectsToIndex(path.Replace("{start}", start));
+        Assert.Equal(HttpStatusCode.MethodNotAllowed, (await Send(path.Replace("{start}", start))).StatusCode);
+        await AssertRedirectsToIndex(path.Replace("{start}", start), new());
         Assert.Equal(kept, string.Join(",", await Query(context =>
             context.ErrorLogs.OrderBy(x => x.Message).Select(x => x.Message!.Substring(49)).ToListAsync())));
     }

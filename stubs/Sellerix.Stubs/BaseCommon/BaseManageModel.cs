@@ -13,7 +13,6 @@ public abstract class BaseManageModel
     protected abstract string? DeleteMessage { get; }
     protected abstract string? DuplicateHref { get; }
 
-    /// <summary>The row's links, those of the hrefs that are set, as HTML.</summary>
     [Display(Name = "Actions"), GridData]
     public string? Links => string.Join(" ", new[]
         {

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Authorization;
 
 namespace Sellerix.BaseCommon.Web.Area.Areas.BaseCommon;
 
-/// <summary>Lets in a signed-in user in any role of DefaultRoles or CustomRoles.</summary>
 public abstract class CustomAuthorizeAttribute : AuthorizeAttribute
 {
     protected CustomAuthorizeAttribute()

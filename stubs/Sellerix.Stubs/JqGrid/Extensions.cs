@@ -10,7 +10,6 @@ namespace Sellerix.JqGrid.Extensions;
 
 public static class Extensions
 {
-    /// <summary>Filters on the searched column, orders by the requested one or else the default.</summary>
     public static IQueryable<T> GridQuery<T>(this IQueryable<T> query, GridSettings grid, string defaultSortColumn,
         ListSortDirection defaultSortDirection)
     {

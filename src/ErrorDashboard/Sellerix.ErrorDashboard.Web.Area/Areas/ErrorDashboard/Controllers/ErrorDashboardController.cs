@@ -126,10 +126,11 @@ public class ErrorDashboardController : BaseErrorDashboardController
         }
         catch
         {
-            return RedirectToAction(nameof(Index));
+            return Problem();
         }
     }
 
+    [HttpPost, ValidateAntiForgeryToken]
     public async Task<ActionResult> DeleteByMessage(string message, CancellationToken cancellationToken)
     {
         //Предварительно необходимо провести сокращение длины [Message] типа nvarchar(MAX) возможна конвертация в [Message] типа nvarchar(50)
@@ -142,6 +143,7 @@ public class ErrorDashboardController : BaseErrorDashboardController
         return RedirectToAction(nameof(Index));
     }
 
+    [HttpPost, ValidateAntiForgeryToken]
     public async Task<ActionResult> DeleteByErrorCode(short errorCode, CancellationToken cancellationToken)
     {
         var list = await _errorLogRepository.GetByErrorCodeAsync(errorCode, cancellationToken);
@@ -150,6 +152,7 @@ public class ErrorDashboardController : BaseErrorDashboardController
         return RedirectToAction(nameof(Index));
     }
 
+    [HttpPost, ValidateAntiForgeryToken]
     public async Task<ActionResult> DeleteByOperationCode(byte operationCode, CancellationToken cancellationToken)
     {
         var list = await _errorLogRepository.GetByOperationCodeAsync(operationCode, cancellationToken);
@@ -158,6 +161,7 @@ public class ErrorDashboardController : BaseErrorDashboardController
         return RedirectToAction(nameof(Index));
     }
 
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult ClearAll()
     {
         _npgsqlEFContext.ErrorLogs.ExecuteDelete();
