@@ -146,9 +146,10 @@ public class ErrorDashboardTests
     public async Task Delete_RemovesTheLogsItNames(string path, string kept)
     {
         var start = new string('s', 49);
+        var url = path.Replace("{start}", start);
         await Seed((4, 7, start + "a tail", 1), (5, 8, start + "a", 1), (5, 7, start + "b tail", 1));
-        Assert.Equal(HttpStatusCode.MethodNotAllowed, (await Send(path.Replace("{start}", start))).StatusCode);
-        await AssertRedirectsToIndex(path.Replace("{start}", start), new());
+        Assert.Equal(HttpStatusCode.MethodNotAllowed, (await Send(url)).StatusCode);
+        await AssertRedirectsToIndex(url, new());
         Assert.Equal(kept, string.Join(",", await Query(context =>
             context.ErrorLogs.OrderBy(x => x.Message).Select(x => x.Message!.Substring(49)).ToListAsync())));
     }
