@@ -68,15 +68,15 @@ public class ErrorDashboardController : BaseErrorDashboardController
 
     public async Task<ActionResult> Details(Guid id, CancellationToken cancellationToken)
     {
-        var errorLogModel = await _errorLogRepository.FindAsync(id, false, cancellationToken);
-        if (errorLogModel == null)
+        var errorLog = await _errorLogRepository.FindAsync(id, false, cancellationToken);
+        if (errorLog == null)
         {
             return RedirectToAction(nameof(Index));
         }
 
-        var errorLoggsModel = new ErrorLoggsModel(_customCodesHelper, errorLogModel.Id, errorLogModel.OperationCode,
-            errorLogModel.ErrorCode, errorLogModel.Message, errorLogModel.Time,
-            errorLogModel.Status, errorLogModel.AppName, false, errorLogModel.InstanceId);
+        var errorLoggsModel = new ErrorLoggsModel(_customCodesHelper, errorLog.Id, errorLog.OperationCode,
+            errorLog.ErrorCode, errorLog.Message, errorLog.Time,
+            errorLog.Status, errorLog.AppName, false, errorLog.InstanceId);
 
         return View(errorLoggsModel);
     }
@@ -88,15 +88,15 @@ public class ErrorDashboardController : BaseErrorDashboardController
     public async Task<ActionResult> Edit(
         [Bind(Prefix = "id")] Guid id, CancellationToken cancellationToken)
     {
-        var errorLogModel = await _errorLogRepository.FindAsync(id, false, cancellationToken);
-        if (errorLogModel == null)
+        var errorLog = await _errorLogRepository.FindAsync(id, false, cancellationToken);
+        if (errorLog == null)
         {
             return RedirectToAction(nameof(Index));
         }
 
-        var errorLoggsModel = new ErrorLoggsModel(_customCodesHelper, errorLogModel.Id, errorLogModel.OperationCode,
-            errorLogModel.ErrorCode, errorLogModel.Message, errorLogModel.Time,
-            errorLogModel.Status, errorLogModel.AppName, false, errorLogModel.InstanceId);
+        var errorLoggsModel = new ErrorLoggsModel(_customCodesHelper, errorLog.Id, errorLog.OperationCode,
+            errorLog.ErrorCode, errorLog.Message, errorLog.Time,
+            errorLog.Status, errorLog.AppName, false, errorLog.InstanceId);
 
         return View(errorLoggsModel);
     }
@@ -108,15 +108,15 @@ public class ErrorDashboardController : BaseErrorDashboardController
     {
         try
         {
-            var errorLogModel = new ErrorLoggsModel(_customCodesHelper);
+            var errorLoggsModel = new ErrorLoggsModel(_customCodesHelper);
 
-            if (await TryUpdateModelAsync(errorLogModel))
+            if (await TryUpdateModelAsync(errorLoggsModel))
             {
-                var errorLog = await _errorLogRepository.FindAsync(errorLogModel.Id, false, cancellationToken);
+                var errorLog = await _errorLogRepository.FindAsync(errorLoggsModel.Id, false, cancellationToken);
 
                 if (errorLog != null)
                 {
-                    errorLog.Update(status: (byte)errorLogModel.Status);
+                    errorLog.Update(status: (byte)errorLoggsModel.Status);
 
                     await _errorDashboardUnitOfWork.SaveChangesAsync(cancellationToken);
                 }
