@@ -65,16 +65,16 @@ public class ErrorLoggsModel:BaseManageModel
                            DateTime time,
                            byte status,
                            string? appName,
-                           bool isFlip,
+                           bool truncateMessage,
                            string? instanceId)
     :this(customCodesHelper)
     {
         this.Id = id;
         this.OperationCode = operationCode;
         this.ErrorCode = errorCode;
-        // Long messages are cut only when isFlip is set; 257 or more characters become the first
+        // Long messages are cut only when truncateMessage is set; 257 or more characters become the first
         // 256 plus "...", so 300 become 259. A null message stays null.
-        this.Message = (isFlip && message?.Length >= 257)?String.Concat(message[..256], "..."):message;
+        this.Message = (truncateMessage && message?.Length >= 257)?String.Concat(message[..256], "..."):message;
         this.Time = time;
         // The cast does not check that the byte is a defined ErrorStatus; an unknown value passes
         // through as a bare number.
