@@ -9,6 +9,7 @@ using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Sellerix.Authorization.Web.DAL.Models.Core;
+using Sellerix.ErrorDashboard.Base.Enums;
 using Sellerix.ErrorDashboard.DAL.Models;
 using Sellerix.ErrorDashboard.DAL.Repository;
 using Sellerix.ErrorDashboard.DAL.Repository.Base;
@@ -170,6 +171,7 @@ public class ErrorDashboardController : BaseErrorDashboardController
 
     public async Task<int> GetUnresolvedErrors(CancellationToken cancellationToken)
     {
-        return await _errorLogRepository.GetAsNoTracking().Where(x => x.Status == 1).CountAsync(cancellationToken);
+        return await _errorLogRepository.GetAsNoTracking().Where(x => x.Status == (byte)ErrorStatus.Unresolved)
+            .CountAsync(cancellationToken);
     }
 }
